@@ -1094,7 +1094,7 @@ namespace PocketRackO
                     this.game.ExitGame();
                 }
 
-				Application.Exit();
+				Close();
         }
 
 		private void miNewGame_Click(object sender, System.EventArgs e)

@@ -170,7 +170,7 @@ namespace PocketRackO.Engine
 			float weight = 0;
 			// Weighted at 1000, the locked-card count outweighs every other term.
 			weight += lockedNumbersCountWeight * getLockedNumbersCount();
-			if(difficulty > GameDifficulty.Easy)
+			if(difficulty > GameDifficulty.EASY)
 			{
 				Player player = new Player(memory.Max, difficulty);
 				player.InitializeHand(Hand);
@@ -295,7 +295,7 @@ namespace PocketRackO.Engine
 			{
 				return i0;
 			}
-			if(level > 0 && difficulty > GameDifficulty.Easy)
+			if(level > 0 && difficulty > GameDifficulty.EASY)
 			{
 				int f0 = -1;
 				for(int i = 0; i < 10; i++)
