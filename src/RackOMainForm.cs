@@ -195,8 +195,8 @@ namespace PocketRackO
 		#region Construction and Disposing
 		/// <summary>
 		/// Order matters: the profile must be loaded before it is applied and before the language
-		/// is set, and the game is loaded last because Localize reads it and LoadGame sets menu
-		/// state.
+		/// is set, and the game is loaded before the language because Localize reads it to label
+		/// the next-round item.
 		/// </summary>
 		public RackOMainForm()
 		{
@@ -207,8 +207,8 @@ namespace PocketRackO
             MyInitializeComponent();
             LoadProfile();
             ApplyProfile();
-            Localize();
             LoadGame();
+            Localize();
         }
 
         protected override void Dispose(bool disposing)
@@ -368,14 +368,18 @@ namespace PocketRackO
                     throw new Exception();
                 }
                 var data = game.Save();
-                var subKey = profile.Root.CreateSubKey(profile.SaveKeyName);
-                subKey.SetValue(GAME_SAVE_KEY, data, RegistryValueKind.Binary);
+                using (var subKey = profile.Root.CreateSubKey(profile.SaveKeyName))
+                {
+                    subKey.SetValue(GAME_SAVE_KEY, data, RegistryValueKind.Binary);
+                }
             } catch (Exception)
             {
-                var subKey = profile.Root.OpenSubKey(profile.SaveKeyName, true);
-                if (subKey != null)
+                using (var subKey = profile.Root.OpenSubKey(profile.SaveKeyName, true))
                 {
-                    subKey.DeleteValue(GAME_SAVE_KEY, false);
+                    if (subKey != null)
+                    {
+                        subKey.DeleteValue(GAME_SAVE_KEY, false);
+                    }
                 }
             }
         }
@@ -386,7 +390,11 @@ namespace PocketRackO
         /// </summary>
         private void LoadGame()
         {
-            var data = (byte[]) profile.Root.OpenSubKey(profile.SaveKeyName).GetValue(GAME_SAVE_KEY, null);
+            byte[] data;
+            using (var subKey = profile.Root.OpenSubKey(profile.SaveKeyName))
+            {
+                data = (byte[]) subKey.GetValue(GAME_SAVE_KEY, null);
+            }
 
             if (data != null)
             {
@@ -950,13 +958,13 @@ namespace PocketRackO
                             // The topmost highlighted strip uses its own image so it meets the
                             // unhighlighted card above it correctly.
                             g.DrawImage(tableBitmap, x, y + (10 - selectedCount) * CARD_PILE_DH,
-                                    (r != null) && r.Contains(i) ? R_HIGHLIGHTED_FORE_MIDDLE_3 : R_HIGHLIGHTED_FORE_MIDDLE_LAST,
+                                    (r != null) && r.Contains(10 - selectedCount + i) ? R_HIGHLIGHTED_FORE_MIDDLE_3 : R_HIGHLIGHTED_FORE_MIDDLE_LAST,
                                     GraphicsUnit.Pixel);
                         }
                         else
                         {
                             g.DrawImage(tableBitmap, x, y + (10 - selectedCount + i) * CARD_PILE_DH,
-                                        (r != null) && r.Contains(i) ? R_HIGHLIGHTED_FORE_MIDDLE_3 : R_HIGHLIGHTED_FORE_MIDDLE_2,
+                                        (r != null) && r.Contains(10 - selectedCount + i) ? R_HIGHLIGHTED_FORE_MIDDLE_3 : R_HIGHLIGHTED_FORE_MIDDLE_2,
                                         GraphicsUnit.Pixel);
                         }
                     }
@@ -1115,6 +1123,7 @@ namespace PocketRackO
         private void NewGame(int numPlayers)
         {
             clear();
+            miNextRound.Enabled = false;
             
             UnInitializeGameListeners();
             
@@ -1290,7 +1299,7 @@ namespace PocketRackO
                 // accepted until the next round.
                 if (game.IsEndTurn)
                 {
-                    for (int i = 1; i < R_PAWNS.Length; i++)
+                    for (int i = 1; i < game.NumPlayers; i++)
                     {
                         if (R_PAWNS[i].Contains(e.X, e.Y))
                         {

@@ -180,6 +180,26 @@ namespace PocketRackO.Tests
 		}
 
 		[Fact]
+		public void AtRoundEndATappedPawnShowsThatOpponentsRack()
+		{
+			RackOMainForm form = new RackOMainForm();
+			form.Show();
+			Click(form, "mi3PlayerGame");
+			Game game = Game(form);
+			game.HumanPlayer.InitializeHand(1, 2, 3, 4, 5, 6, 7, 8, 9, 20);
+			game.CallRackO(game.HumanPlayer);
+			Assert.True(game.IsEndTurn);
+			Rectangle[] pawns = Field<Rectangle[]>(form, "R_PAWNS");
+
+			Tap(form, pawns[2].X + 2, pawns[2].Y + 2);
+			Assert.Equal(2, Field<int>(form, "showPlayerIndex"));
+			// there is no fourth player's pawn to tap
+			Tap(form, pawns[3].X + 2, pawns[3].Y + 2);
+			Assert.Equal(2, Field<int>(form, "showPlayerIndex"));
+			Done(form);
+		}
+
+		[Fact]
 		public void AboutShowsTheNameAndVersionUntilOK()
 		{
 			RackOMainForm form = new RackOMainForm();

@@ -171,8 +171,15 @@ namespace PocketRackO.Tests
 			normal.InitializeHand(hand);
 
 			Assert.Equal(-1, easy.CanPlay(26, false));
-			Assert.Equal(9, normal.CanPlay(26, false));
+			// below the locked 29, not in the top slot above it
+			Assert.Equal(6, normal.CanPlay(26, false));
 			Assert.Equal(-1, normal.CanPlay(26, true));
+
+			IntervalStrategy strategy = new IntervalStrategy(new Memory(40), GameDifficulty.NORMAL);
+			strategy.Initialize(hand);
+			string before = strategy.ToString();
+			strategy.Clone().Play(26, 6);
+			Assert.Equal(before, strategy.ToString());
 		}
 	}
 }

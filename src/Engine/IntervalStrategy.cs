@@ -196,12 +196,11 @@ namespace PocketRackO.Engine
 			get
 			{
 				int lastMax = -1;
-				for(int i = 0; i < hand.Length - 1; i++)
+				for(int i = 0; i < hand.Length; i++)
 				{
 					if(hand[i].IsLocked)
 					{
-						// The last slot is not checked, and a locked value of zero or less is not
-						// kept as a lower bound.
+						// A locked value of zero or less is not kept as a lower bound.
 						if(lastMax > 0 && lastMax > hand[i].Value)
 						{
 							return false;
@@ -348,10 +347,13 @@ namespace PocketRackO.Engine
 		{
 			IntervalStrategy strategy = new IntervalStrategy(memory, difficulty);
 			strategy.hand = new Number[10];
-			// Shallow copy: the Number and Interval objects are shared with the clone.
-			Array.Copy(hand, strategy.hand, 10);
+			// Deep copy, so playing on the clone leaves this strategy unchanged.
 			strategy.intervals = new Interval[10];
-			Array.Copy(intervals, strategy.intervals, 10);
+			for(int i = 0; i < 10; i++)
+			{
+				strategy.hand[i] = new Number(hand[i]);
+				strategy.intervals[i] = new Interval(intervals[i]);
+			}
 			return strategy;
 		}
 		
