@@ -578,7 +578,7 @@ namespace PocketRackO
             // miNewClassicGame
             // 
             this.miNewClassicGame.Text = "Classic Game";
-            this.miNewClassicGame.Click += new System.EventHandler(this.miNewGame_Click);
+            this.miNewClassicGame.Click += new System.EventHandler(this.miNewClassicGame_Click);
             // 
             // miNewGame
             // 
@@ -590,17 +590,17 @@ namespace PocketRackO
             // mi4PlayerGame
             // 
             this.mi4PlayerGame.Text = "4-player Game";
-            this.mi4PlayerGame.Click += new System.EventHandler(this.menuItem4_Click);
+            this.mi4PlayerGame.Click += new System.EventHandler(this.mi4PlayerGame_Click);
             // 
             // mi3PlayerGame
             // 
             this.mi3PlayerGame.Text = "3-player Game";
-            this.mi3PlayerGame.Click += new System.EventHandler(this.menuItem5_Click);
+            this.mi3PlayerGame.Click += new System.EventHandler(this.mi3PlayerGame_Click);
             // 
             // mi2PlayerGame
             // 
             this.mi2PlayerGame.Text = "2-player Game";
-            this.mi2PlayerGame.Click += new System.EventHandler(this.menuItem6_Click);
+            this.mi2PlayerGame.Click += new System.EventHandler(this.mi2PlayerGame_Click);
             // 
             // menuItem8
             // 
@@ -709,7 +709,7 @@ namespace PocketRackO
             // 
             this.miNextRound.Enabled = false;
             this.miNextRound.Text = "Continue";
-            this.miNextRound.Click += new System.EventHandler(this.miNextTurn_Click);
+            this.miNextRound.Click += new System.EventHandler(this.miNextRound_Click);
             // 
             // RackOMainForm
             // 
@@ -724,7 +724,7 @@ namespace PocketRackO
             this.Text = "Pocket Pack-O";
             this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.RackOMainForm_MouseUp);
             this.Closed += new System.EventHandler(this.RackOMainForm_Closed);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.RackOMainForm_MouseDown_1);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.RackOMainForm_MouseDown);
             this.ResumeLayout(false);
 		}
 		#endregion
@@ -1105,7 +1105,7 @@ namespace PocketRackO
 				Close();
         }
 
-		private void miNewGame_Click(object sender, System.EventArgs e)
+		private void miNewClassicGame_Click(object sender, System.EventArgs e)
 		{
             NewGame();
             Refresh();
@@ -1291,7 +1291,7 @@ namespace PocketRackO
         }
         #endregion
 
-        private void RackOMainForm_MouseDown_1(object sender, MouseEventArgs e)
+        private void RackOMainForm_MouseDown(object sender, MouseEventArgs e)
         {
             if (game != null)
             {
@@ -1480,12 +1480,12 @@ namespace PocketRackO
         /// </summary>
         private void EatMouseClicks()
         {
-            MouseDown -= RackOMainForm_MouseDown_1;
+            MouseDown -= RackOMainForm_MouseDown;
             try
             {
                 Application.DoEvents();
             } finally {
-                MouseDown += RackOMainForm_MouseDown_1;
+                MouseDown += RackOMainForm_MouseDown;
             }
         }
         private void RackOMainForm_MouseUp(object sender, MouseEventArgs e)
@@ -1508,7 +1508,7 @@ namespace PocketRackO
             }
         }
 
-        private void miNextTurn_Click(object sender, System.EventArgs e)
+        private void miNextRound_Click(object sender, System.EventArgs e)
         {
             // At round end this starts the next round; otherwise it passes the turn.
             if (game.IsEndTurn)
@@ -1532,17 +1532,17 @@ namespace PocketRackO
             showPlayerIndex = -1;
         }
 
-	    private void menuItem4_Click(object sender, EventArgs e)
+	    private void mi4PlayerGame_Click(object sender, EventArgs e)
 	    {
             NewGame(4);
 	    }
 
-	    private void menuItem5_Click(object sender, EventArgs e)
+	    private void mi3PlayerGame_Click(object sender, EventArgs e)
 	    {
             NewGame(3);
 	    }
 
-	    private void menuItem6_Click(object sender, EventArgs e)
+	    private void mi2PlayerGame_Click(object sender, EventArgs e)
 	    {
             NewGame(2);
 	    }
