@@ -79,38 +79,38 @@ namespace PocketRackO
         private int RACKO_MESSAGE_X;
         private int RACKO_MESSAGE_Y;
 
-        private readonly Rectangle R_CARD_FORE = new Rectangle(106, 247, CARD_IMAGE_W, CARD_IMAGE_H);
-        private readonly Rectangle R_CARD_BACK = new Rectangle(16, 247, CARD_IMAGE_W, CARD_IMAGE_H);
-        private readonly Rectangle R_SELECTED_CARD_FORE = new Rectangle(106, 306, CARD_IMAGE_W, CARD_IMAGE_H);
+        private readonly Rectangle R_CARD_FORE = new Rectangle(CARD_FORE_X, CARD_FORE_Y, CARD_IMAGE_W, CARD_IMAGE_H);
+        private readonly Rectangle R_CARD_BACK = new Rectangle(CARD_BACK_X, CARD_BACK_Y, CARD_IMAGE_W, CARD_IMAGE_H);
+        private readonly Rectangle R_SELECTED_CARD_FORE = new Rectangle(CARD_SELECTED_FORE_X, CARD_SELECTED_FORE_Y, CARD_IMAGE_W, CARD_IMAGE_H);
 
         private Rectangle R_LAST_PILE_CARD;
         private Rectangle R_DRAW_PILE;
         private Rectangle R_DISCARD_PILE;
 
-        private readonly Rectangle R_HUMAN_PAWN = new Rectangle(103, 201, 15, 28);
-        private readonly Rectangle R_HUMAN_PAWN_SELECTED = new Rectangle(118, 201, 15, 28);
+        private readonly Rectangle R_HUMAN_PAWN = new Rectangle(103, 201, PAWN_W, PAWN_H);
+        private readonly Rectangle R_HUMAN_PAWN_SELECTED = new Rectangle(118, 201, PAWN_W, PAWN_H);
 
-        private readonly Rectangle R_COMP_PAWN = new Rectangle(133, 201, 15, 28);
-        private readonly Rectangle R_COMP_PAWN_SELECTED = new Rectangle(149, 201, 15, 28);
+        private readonly Rectangle R_COMP_PAWN = new Rectangle(133, 201, PAWN_W, PAWN_H);
+        private readonly Rectangle R_COMP_PAWN_SELECTED = new Rectangle(149, 201, PAWN_W, PAWN_H);
 
         private readonly Rectangle R_HIGHLIGHTED_FORE_SINGLE = new Rectangle(180, 113, CARD_IMAGE_W, CARD_IMAGE_H);
 
-        private readonly Rectangle R_HIGHLIGHTED_FORE_TOP = new Rectangle(183, 4, 83, CARD_PILE_DH + 5);
-        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE = new Rectangle(183, 32, 83, CARD_PILE_DH + 5);
-        private readonly Rectangle R_HIGHLIGHTED_FORE_BOTTOM = new Rectangle(183, 60, 83, 50);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_TOP = new Rectangle(183, 4, CARD_W, CARD_PILE_DH + 5);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE = new Rectangle(183, 32, CARD_W, CARD_PILE_DH + 5);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_BOTTOM = new Rectangle(183, 60, CARD_W, CARD_H);
 
-        private readonly Rectangle R_HIGHLIGHTED_BACK_TOP = new Rectangle(272, 4, 83, CARD_PILE_DH + 5);
-        private readonly Rectangle R_HIGHLIGHTED_BACK_MIDDLE = new Rectangle(272, 32, 83, CARD_PILE_DH + 5);
-        private readonly Rectangle R_HIGHLIGHTED_BACK_BOTTOM = new Rectangle(272, 60, 83, 50);
+        private readonly Rectangle R_HIGHLIGHTED_BACK_TOP = new Rectangle(272, 4, CARD_W, CARD_PILE_DH + 5);
+        private readonly Rectangle R_HIGHLIGHTED_BACK_MIDDLE = new Rectangle(272, 32, CARD_W, CARD_PILE_DH + 5);
+        private readonly Rectangle R_HIGHLIGHTED_BACK_BOTTOM = new Rectangle(272, 60, CARD_W, CARD_H);
 
-        private readonly Rectangle R_HIGHLIGHTED_FORE_TOP_2 = new Rectangle(272, 116, 83, 14);
-        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE_2 = new Rectangle(272, 130, 83, 14);
-        private readonly Rectangle R_HIGHLIGHTED_FORE_BOTTOM_2 = new Rectangle(272, 144, 83, 50);
-        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE_LAST = new Rectangle(183, 32, 83, 14);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_TOP_2 = new Rectangle(272, 116, CARD_W, CARD_PILE_DH);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE_2 = new Rectangle(272, 130, CARD_W, CARD_PILE_DH);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_BOTTOM_2 = new Rectangle(272, 144, CARD_W, CARD_H);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE_LAST = new Rectangle(183, 32, CARD_W, CARD_PILE_DH);
 
-        private readonly Rectangle R_HIGHLIGHTED_FORE_TOP_3 = new Rectangle(272, 200, 83, 14);
-        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE_3 = new Rectangle(272, 214, 83, 14);
-        private readonly Rectangle R_HIGHLIGHTED_FORE_BOTTOM_3 = new Rectangle(272, 228, 83, 50);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_TOP_3 = new Rectangle(272, 200, CARD_W, CARD_PILE_DH);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_MIDDLE_3 = new Rectangle(272, 214, CARD_W, CARD_PILE_DH);
+        private readonly Rectangle R_HIGHLIGHTED_FORE_BOTTOM_3 = new Rectangle(272, 228, CARD_W, CARD_H);
 
         private readonly Rectangle[] R_PAWNS = new Rectangle[4];
         private readonly Rectangle[] R_PAWNS_SCORE = new Rectangle[4];
@@ -123,8 +123,8 @@ namespace PocketRackO
         private const int PILE_10_W = 90;
         private const int PILE_10_H = 184;
 
-        private readonly Rectangle R_RACKO_BUTTON_DISABLED = new Rectangle(182, 190, 61, 18);
-        private readonly Rectangle R_RACKO_BUTTON_ENABLED = new Rectangle(182, 209, 61, 18);
+        private readonly Rectangle R_RACKO_BUTTON_DISABLED = new Rectangle(RACKO_BUTTON_DISABLED_X0, RACKO_BUTTON_DISABLED_Y0, RACKO_BUTTON_W, RACKO_BUTTON_H);
+        private readonly Rectangle R_RACKO_BUTTON_ENABLED = new Rectangle(RACKO_BUTTON_ENABLED_X0, RACKO_BUTTON_ENABLED_Y0, RACKO_BUTTON_W, RACKO_BUTTON_H);
 
         private const int PAWN_W = 15;
         private const int PAWN_H = 28;
@@ -776,7 +776,7 @@ namespace PocketRackO
 
         private void DrawPile(Graphics g)
         {
-            if (game.DrawPileTop != -1)
+            if (game.DrawPileTop != Game.NO_CARD)
             {
                 if (game.DrawSelected)
                 {
@@ -790,7 +790,7 @@ namespace PocketRackO
                 }
             }
 
-            if (game.DiscardPileTop != -1)
+            if (game.DiscardPileTop != Game.NO_CARD)
             {
                 if (flashDiscard)
                 {
