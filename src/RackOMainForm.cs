@@ -314,9 +314,8 @@ namespace PocketRackO
             R_PAWNS[0] = new Rectangle(PAWN_HUMAN_X0, PAWN_HUMAN_Y0, PAWN_W, PAWN_H);
             for (int i = 0; i < 3; i++)
             {
-                // Opponent pawns are stacked down the right edge, RACKO_BUTTON_W (61) pixels
-                // apart.
-                R_PAWNS[i + 1] = new Rectangle(PAWN_COMP_X0, PAWN_COMP_Y0 + (i*RACKO_BUTTON_W), PAWN_W, PAWN_H);
+                // Opponent pawns are stacked down the right edge, 61 pixels apart.
+                R_PAWNS[i + 1] = new Rectangle(PAWN_COMP_X0, PAWN_COMP_Y0 + (i*61), PAWN_W, PAWN_H);
             }
 
             for (int i = 0; i < 4; i++)
@@ -340,12 +339,6 @@ namespace PocketRackO
 
         private void InitializeGraphics()
         {
-            if (backBuffer != null)
-            {
-                backBuffer.Dispose();
-                backBuffer = null;
-            }
-
             if (backBuffer != null)
             {
                 backBuffer.Dispose();
@@ -1023,7 +1016,7 @@ namespace PocketRackO
             // Mirror of DrawCardNumber: the right-hand number starts at the card's right edge and
             // moves left as the value grows, so the two numbers on one card sit symmetrically.
             var x = x0 + CARD_W - 7 - (int)(R * n);
-            var y = (int)(y0 - 4 + CARD_H - DIGIT_H);
+            var y = y0 - 4 + CARD_H - DIGIT_H;
             DrawRNumber(g, x, y, n);
         }
 
@@ -1325,11 +1318,11 @@ namespace PocketRackO
                         {
                             int pos = -1;
 
-                            var lastY = (e.Y - PILE_HUMAN_Y0 - 3);
+                            var pileY = e.Y - PILE_HUMAN_Y0 - 3;
                             // Each rack slot shows a CARD_PILE_DH-pixel strip; slots 0-8 from the
                             // top map to rack positions 9 down to 1. A tap below row 8 falls
                             // through to the fully visible bottom card.
-                            var pileI = (lastY)/CARD_PILE_DH;
+                            var pileI = pileY/CARD_PILE_DH;
 
                             if (pileI >= 0 && pileI <= 8)
                             {
@@ -1403,7 +1396,7 @@ namespace PocketRackO
         /// </summary>
         private int getFlashSleep()
         {
-            return 150 + (CARD_H*(5 - profile.Options.AnimationSpeed));
+            return 150 + (50*(5 - profile.Options.AnimationSpeed));
         }
 
         /// <summary>
