@@ -188,27 +188,27 @@ namespace PocketRackO.Engine {
 		public void StartGame() {
 			//колода
 			drawPile = new LinkedList<int>();
-			List<int> tmp = new List<int>();
+			List<int> cards = new List<int>();
 			for(int i=0; i<max; i++) {
-				tmp.Add(i+1);
+				cards.Add(i+1);
 			}
 			// Picks a random remaining card each time so the draw pile ends up in a uniform random
 			// order.
-			while(tmp.Count > 0) {
-				int index = rand.Next(tmp.Count);
-				drawPile.AddLast(tmp[index]);
-				tmp.RemoveAt(index);
+			while(cards.Count > 0) {
+				int index = rand.Next(cards.Count);
+				drawPile.AddLast(cards[index]);
+				cards.RemoveAt(index);
 			}
 			//раздача игрокам
 			for(int i=0; i<players.Length; i++) {
-				int[] col = new int[10];
+				int[] hand = new int[10];
 				for(int j=0; j<10; j++) {
 					// Deals ten cards per player from the top; with 4 players that uses 40 of 60
 					// cards.
-					col[j] = drawPile.First.Value;
+					hand[j] = drawPile.First.Value;
 					drawPile.RemoveFirst();
 				}
-				players[i].InitializeHand(col);
+				players[i].InitializeHand(hand);
 			}
 			//сброс
 			discardPile = new LinkedList<int>();
@@ -425,7 +425,7 @@ namespace PocketRackO.Engine {
 			// The discard is tried first; passing true tells the strategy the card is the face-up
 			// discard.
 			int index = TurnPlayer.CanPlay(discard, true);
-			if(index != -1) {
+			if(index != Strategy.NOPLAY) {
 				DiscardSelected = true;
 				if(OnSelectCard != null) {
 					OnSelectCard();
@@ -444,7 +444,7 @@ namespace PocketRackO.Engine {
 				}
 				//проверка на возможность поставить сразу
 				index = TurnPlayer.CanPlay(draw, false);
-				if(index != -1) {
+				if(index != Strategy.NOPLAY) {
 					MoveSelectedToIndex(index);
 					if(OnPlayDraw != null) {
 						OnPlayDraw(TurnPlayer, index);

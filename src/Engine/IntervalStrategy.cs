@@ -92,15 +92,15 @@ namespace PocketRackO.Engine
 			bool updated = false;
 			for(int i = 0; i < 10; i++)
 			{
-				Number e = hand[i];
-				Interval d = intervals[i];
-				if(d.Contains(e.Value))
+				Number number = hand[i];
+				Interval interval = intervals[i];
+				if(interval.Contains(number.Value))
 				{
 					// Repeats only while a slot is newly locked, so the recursion ends once no new
 					// locks appear.
-					updated |= !e.IsLocked;
-					d.Min = d.Max = e.Value;
-					e.IsLocked = true;
+					updated |= !number.IsLocked;
+					interval.Min = interval.Max = number.Value;
+					number.IsLocked = true;
 				}
 			}
 			if(updated)
@@ -184,7 +184,7 @@ namespace PocketRackO.Engine
 				}
 				else if(minInterval > 0)
 				{
-					weight += minIntervalWeight * getMinInterval();
+					weight += minIntervalWeight * minInterval;
 				}
 				weight += avgIntervalWeight * getAvgInterval();
 			}
@@ -215,9 +215,9 @@ namespace PocketRackO.Engine
 		private float getAvgInterval()
 		{
 			float sum = 0;
-			foreach(Interval i in intervals)
+			foreach(Interval interval in intervals)
 			{
-				sum += i.Length;
+				sum += interval.Length;
 			}
 			return sum / 10;
 		}
@@ -244,12 +244,12 @@ namespace PocketRackO.Engine
 		
 		private int getPerfectRun(Player p)
 		{
-			Interval i = p.PerfectInterval;
-			if(i == null)
+			Interval interval = p.PerfectInterval;
+			if(interval == null)
 			{
 				return 0;
 			}
-			return i.Length;
+			return interval.Length;
 		}
 		
 		private int getScore(Player p)
@@ -260,9 +260,9 @@ namespace PocketRackO.Engine
 		private float getLockedNumbersCount()
 		{
 			int count = 0;
-			foreach(Number i in hand)
+			foreach(Number number in hand)
 			{
-				if(i.IsLocked)
+				if(number.IsLocked)
 				{
 					count++;
 				}
@@ -270,12 +270,12 @@ namespace PocketRackO.Engine
 			return count;
 		}
 		
-		private int getIntervalLevel0(int number)
+		private int getIntervalIndex(int number)
 		{
 			for(int i = 0; i < 10; i++)
 			{
-				Interval j = intervals[i];
-				if(j.Contains(number))
+				Interval interval = intervals[i];
+				if(interval.Contains(number))
 				{
 					return i;
 				}
@@ -288,48 +288,48 @@ namespace PocketRackO.Engine
 			// A placement must beat the current weight, so a move that does not improve the rack
 			// gives NOPLAY.
 			float bestWeight = Weight;
-			int i0 = getIntervalLevel0(number);
+			int intervalIndex = getIntervalIndex(number);
 			// A card that falls straight into a target interval is taken without any search.
-			if(i0 != -1)
+			if(intervalIndex != -1)
 			{
-				return i0;
+				return intervalIndex;
 			}
 			if(level > 0 && difficulty > GameDifficulty.EASY)
 			{
-				int f0 = -1;
+				int bestIndex = -1;
 				for(int i = 0; i < 10; i++)
 				{
-					float fi = weight(i, number);
-					if(fi > bestWeight)
+					float w = weight(i, number);
+					if(w > bestWeight)
 					{
-						f0 = i;
-						bestWeight = fi;
+						bestIndex = i;
+						bestWeight = w;
 					}
 				}
-				if(f0 != -1)
+				if(bestIndex != -1)
 				{
-					return f0;
+					return bestIndex;
 				}
 			}
-			return -1;
+			return NOPLAY;
 		}
 		
 		private float weight(int index, int number)
 		{
 			// Tries the move on a copy, so this strategy is left unchanged.
-			IntervalStrategy f = new IntervalStrategy(memory, difficulty);
+			IntervalStrategy trial = new IntervalStrategy(memory, difficulty);
 			for(int i = 0; i < 10; i++)
 			{
-				f.hand[i] = new Number(hand[i]);
-				f.intervals[i] = new Interval(intervals[i]);
+				trial.hand[i] = new Number(hand[i]);
+				trial.intervals[i] = new Interval(intervals[i]);
 			}
-			f.Play(number, index);
-			if(!f.IsCorrect)
+			trial.Play(number, index);
+			if(!trial.IsCorrect)
 			{
 				// A move that breaks ascending order among the locked cards scores 0.
 				return 0;
 			}
-			return f.Weight;
+			return trial.Weight;
 		}
 		
 		public override void Play(int number, int i)
