@@ -50,7 +50,7 @@ namespace PocketRackO
         /// Pixels of horizontal shift per unit of card value; set whenever game listeners are
         /// attached, and read by DrawCardNumber and DrawRCardNumber.
         /// </summary>
-        private double R;
+        private double NUMBER_SHIFT;
 
         private int NUMBERS_HUMAN_X0;
         private int NUMBERS_HUMAN_Y0;
@@ -403,8 +403,8 @@ namespace PocketRackO
                         showPlayerIndex = 1;
                     }
                     miNextRound.Enabled = game.IsEndTurn || game.IsRacko;
-                    // A loaded game also needs its event handlers and the number scale R, just as
-                    // a new game does.
+                    // A loaded game also needs its event handlers and the number scale
+                    // NUMBER_SHIFT, just as a new game does.
                     InitializeGameListeners();
                     return;
                 }
@@ -983,9 +983,9 @@ namespace PocketRackO
 
         private void DrawCardNumber(Graphics g, int x0, int y0, int n)
         {
-            // Offset grows with the value, e.g. R = 2.0 and n = 10 puts the number 20 pixels right
-            // of x0.
-            var x = x0 + (int) (R*n);
+            // Offset grows with the value, e.g. NUMBER_SHIFT = 2.0 and n = 10 puts the number 20
+            // pixels right of x0.
+            var x = x0 + (int) (NUMBER_SHIFT*n);
             DrawNumber(g, x, y0, n);
         }
 
@@ -1015,7 +1015,7 @@ namespace PocketRackO
         {
             // Mirror of DrawCardNumber: the right-hand number starts at the card's right edge and
             // moves left as the value grows, so the two numbers on one card sit symmetrically.
-            var x = x0 + CARD_W - 7 - (int)(R * n);
+            var x = x0 + CARD_W - 7 - (int)(NUMBER_SHIFT * n);
             var y = y0 - 4 + CARD_H - DIGIT_H;
             DrawRNumber(g, x, y, n);
         }
@@ -1144,7 +1144,7 @@ namespace PocketRackO
             // Scale that maps a card value onto a horizontal offset, so numbers slide rightward as
             // values grow; the top card, game.Max, lands at CARD_DIGIT_X_MAX - 3. Recomputed per
             // game because Max may differ between games.
-            R = ((double)(CARD_DIGIT_X_MAX - 3))/game.Max;
+            NUMBER_SHIFT = ((double)(CARD_DIGIT_X_MAX - 3))/game.Max;
 
             winPlayer = null;
         }
